@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// The shared settings panel, kept across scenes.
+/// </summary>
+public class GameSettingCon : MonoBehaviour
+{
+	public static GameSettingCon instance;
+
+	private void Awake()
+	{
+		instance = this;
+		DontDestroyOnLoad(gameObject);
+	}
+
+	public void normalSetting()
+	{
+		transform.Find("normal").gameObject.SetActive(true);
+	}
+}
