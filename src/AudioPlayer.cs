@@ -7,9 +7,6 @@ public class AudioPlayer : MonoBehaviour
 	private AudioSource music;
 	private AudioSource sound;
 
-	/// <summary>
-	/// Made on first use and kept across scenes.
-	/// </summary>
 	public static AudioPlayer Instance
 	{
 		get
@@ -30,9 +27,7 @@ public class AudioPlayer : MonoBehaviour
 		sound = gameObject.AddComponent<AudioSource>();
 	}
 
-	/// <summary>
-	/// 循环播放背景音乐; the same music already playing goes on.
-	/// </summary>
+	// The same music already playing goes on.
 	public void PlayBgMusic(string name)
 	{
 		if (music.isPlaying && music.clip.name == name) return;

@@ -6,9 +6,6 @@ public class GameData
 
 	private float rectPosX;
 
-	/// <summary>
-	/// True on the first call on this device, false after.
-	/// </summary>
 	public bool GetisFirstGame()
 	{
 		bool first = PlayerPrefs.GetInt("isFirstGame", 1) == 1;
@@ -16,9 +13,6 @@ public class GameData
 		return first;
 	}
 
-	/// <summary>
-	/// 记录打开游戏的次数
-	/// </summary>
 	public void SetGameTime()
 	{
 		PlayerPrefs.SetInt("GameTime", PlayerPrefs.GetInt("GameTime", 0) + 1);

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// The shared settings panel, kept across scenes.
-/// </summary>
 public class GameSettingCon : MonoBehaviour
 {
 	public static GameSettingCon instance;

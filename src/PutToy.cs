@@ -280,6 +280,7 @@ public class PutToy : MonoBehaviour {
 			minShelve.GetComponent<Image> ().SetNativeSize ();
 			minShelve.Find("icon").GetComponent<Image>().sprite = drag.GetComponent<Image>().sprite;
             minShelve.Find("icon").GetComponent<Image>().SetNativeSize();
+            minShelve.GetComponent<Toy>().id = drag.GetComponent<Toy>().id;
             string key = "Toy" + drag.GetComponent<Toy>().id;
             PlayerPrefs.SetString(key + "_Place", "Shelves");
 			// The shelf name must parse as an int, or this throws after the sprite has already
@@ -300,12 +301,15 @@ public class PutToy : MonoBehaviour {
     /// 从Shelves中拖出的操作
     /// </summary>
 	public void OnPrevBeginDragInShelves(UGUIDrag drag, PointerEventData data){
-        // The shelf shadow is hidden while dragging and shown again only after a drop succeeds.
+        // The shelf shadow is hidden while dragging and shown again when the drag ends.
         drag.transform.Find("shadow").gameObject.SetActive(false);
     }
 
     public void OnEndDragInShelves(UGUIDrag drag, PointerEventData data)
     {
+        // 把阴影显示出来
+        drag.transform.Find("shadow").gameObject.SetActive(true);
+
         Transform minItem = null;
         float minDistance = float.MaxValue;
 
@@ -331,6 +335,7 @@ public class PutToy : MonoBehaviour {
             minItem.gameObject.SetActive(true);
             minItem.GetComponent<Image>().sprite = drag.GetComponent<Image>().sprite;
             minItem.GetComponent<Image>().SetNativeSize();
+            minItem.GetComponent<Toy>().id = drag.GetComponent<Toy>().id;
 
             string key = "Toy" + drag.GetComponent<Toy>().id;
             PlayerPrefs.SetString(key + "_Place", "ScrollRect");
@@ -341,9 +346,6 @@ public class PutToy : MonoBehaviour {
             // Hiding the shelf marks it empty for OnEndDrag.
             drag.gameObject.SetActive(false); // 从Shelves中暂时移走该玩具
             drag.BackPosition();
-
-            // 把阴影显示出来
-            drag.transform.Find("shadow").gameObject.SetActive(true);
         }
     }
 

@@ -10,13 +10,12 @@ namespace DG.Tweening
 	public class Tweener
 	{
 		Transform target;
-		bool scale;
+		bool scale, begun;
 		Vector3 from, to;
 		float duration, elapsed;
 		int loops = 1;
 		LoopType loopType;
 		TweenCallback onComplete;
-		bool begun;
 
 		internal Tweener(Transform target, bool scale, Vector3 to, float duration)
 		{

@@ -107,18 +107,17 @@ namespace UnityEngine
 		}
 	}
 
+#pragma warning disable 660, 661
 	public class Object
 	{
 		internal bool destroyed;
 		public virtual string name { get; set; }
 		public override string ToString() { return name; }
 
-#pragma warning disable 660, 661
 		// A destroyed object compares equal to null, as in the engine.
 		public static bool operator ==(Object a, Object b) { return ReferenceEquals(a, b) || (a is null || a.destroyed) && (b is null || b.destroyed); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-		// Copies an object with its children and components, and runs Awake on the copies.
 		public static GameObject Instantiate(GameObject original)
 		{
 			GameObject copy = Copy(original);
@@ -136,8 +135,8 @@ namespace UnityEngine
 				Component clone = (Component)component.MemberwiseClone();
 				clone.gameObject = copy;
 				copy.components.Add(clone);
-				if (clone is Transform) ((Transform)clone).children = new List<Transform>();
-				if (clone is MonoBehaviour) ((MonoBehaviour)clone).routines = new List<Coroutine>();
+				if (clone is Transform t) t.children = new List<Transform>();
+				if (clone is MonoBehaviour b) b.routines = new List<Coroutine>();
 			}
 			foreach (Transform child in original.transform) Copy(child.gameObject).transform.SetParent(copy.transform);
 			return copy;
@@ -274,7 +273,6 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal float wait;
 
-		// False once the routine has ended.
 		internal bool Step(float deltaTime)
 		{
 			wait -= deltaTime;
@@ -309,8 +307,7 @@ namespace UnityEngine
 		internal static List<GameObject> roots = new List<GameObject>();
 		internal static event Action frame;
 
-		// Each frame: Start once before a behaviour's first frame, Update, then the frame's time
-		// passes for coroutines and tweens.
+		// Each frame: Start once, Update, then the frame's time passes for coroutines and tweens.
 		public static void Play(float seconds)
 		{
 			for (float played = 0; played < seconds - 0.001f; played += Time.deltaTime)
