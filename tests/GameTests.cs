@@ -180,7 +180,7 @@ public class GameTests
 	public void SidewaysOrFarDragsLeaveTheToyInTheStrip()
 	{
 		PutToy shelf = Program.OpenShelf();
-		Program.Drag(shelf, new Vector2(100, 100), new Vector2(300, 110));
+		Program.Drag(shelf, new Vector2(100, 100), new Vector2(700, 400));
 		Program.Drag(shelf, new Vector2(100, 100), new Vector2(200, 600));
 		Assert.True(Slot(shelf, 0).gameObject.activeSelf);
 		Assert.Equal(new Vector3(1, 1, 0), Slot(shelf, 0).position);
