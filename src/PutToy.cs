@@ -192,6 +192,8 @@ public class PutToy : MonoBehaviour {
 
                 // Two toys saved to the same index overwrite each other's icon in that slot.
                 Transform toy = itemsParent.Find(index.ToString());
+                // A toy whose slot was not made (see InitItems) shows nowhere in the strip.
+                if (toy == null) continue;
                 Image im = toy.Find("icon").GetComponent<Image>();
                 im.sprite = Resources.Load<Sprite>("Image/Dollmachine/" + allToys[i]);
                 im.SetNativeSize();

@@ -157,6 +157,9 @@ public class GameTests
 		Assert.True(duck.gameObject.activeSelf);
 		Assert.Equal("duck", duck.Find("icon").GetComponent<Image>().sprite.name);
 		Assert.Equal(1, duck.GetComponent<Toy>().id);
+
+		PlayerPrefsX.SetStringArray("AllToys", new[] { "ghost", "duck" });
+		Assert.Equal("duck", Program.OpenShelf().shelves.Find("2").GetComponent<Image>().sprite.name);
 	}
 
 	[Fact]
