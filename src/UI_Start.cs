@@ -26,12 +26,12 @@ public class UI_Start : MonoBehaviour
 			{
 				// Scaling runs alongside the move; both last 2 s, so the mask hides once the logo
 				// arrives.
-				transform.Find("mask/sign").transform.DOMove(transform.Find("sign").transform.position, 2f).OnComplete(() =>
+				transform.Find("mask/sign").DOMove(transform.Find("sign").position, 2f).OnComplete(() =>
 				{
 					transform.Find("mask").gameObject.SetActive(false);
 					transform.Find("sign").gameObject.SetActive(true);
 				});
-				transform.Find("mask/sign").transform.DOScale(0.35f, 2f);
+				transform.Find("mask/sign").DOScale(0.35f, 2f);
 			});
 		}
 		else
@@ -162,7 +162,7 @@ public class UI_Start : MonoBehaviour
 		// The shared settings panel is moved under this scene's Canvas and stretched to fill it
 		// with zero offsets.
 		GameSettingCon.instance.gameObject.transform.SetParent(GameObject.Find("Canvas").transform);
-		GameSettingCon.instance.gameObject.transform.localScale = new Vector3(1, 1, 1);
+		GameSettingCon.instance.gameObject.transform.localScale = Vector3.one;
 		GameSettingCon.instance.GetComponent<RectTransform>().offsetMax = Vector2.zero;
 		GameSettingCon.instance.GetComponent<RectTransform>().offsetMin = Vector2.zero;
 		GameSettingCon.instance.normalSetting();
