@@ -163,10 +163,8 @@ public class PutToy : MonoBehaviour {
     /// </summary>
     protected virtual Sprite GetIconSprite(int idx)
     {
-        Sprite sp = null;
         string path = "Image/Dollmachine/" + allToys[idx];
-        sp = Resources.Load<Sprite> (path);
-        return sp;
+        return Resources.Load<Sprite> (path);
     }
 
 
