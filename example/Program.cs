@@ -88,7 +88,7 @@ public static class Program
 		foreach (Transform slot in shelf.transform.Find("ItemView/box1/ScrollRect/Content")) Console.WriteLine("strip slot " + slot.name + ": " + Describe(slot.Find("icon")));
 		foreach (Transform place in shelf.shelves)
 		{
-			Console.WriteLine("shelf " + place.name + ": " + Describe(place) + ", shadow shown " + Program.Shown(place, "shadow"));
+			Console.WriteLine("shelf " + place.name + ": " + Describe(place) + ", shadow shown " + Shown(place, "shadow"));
 		}
 		Console.WriteLine("saved Toy0: " + PlayerPrefs.GetString("Toy0_Place", "-") + " " + PlayerPrefs.GetInt("Toy0_Index", -1));
 	}
